@@ -9,6 +9,7 @@ public class EnemiesController_CS : MonoBehaviour {
 
 	private int maxEnemiesStart = 3;
 	private int maxEnemies = 3;
+	public string[] enemiesNames;
 
 	void Start () {
 	}
@@ -32,9 +33,25 @@ public class EnemiesController_CS : MonoBehaviour {
 
 	void Spawning () {
 
+		maxEnemies = maxEnemiesStart + difficult;
+		enemies.RemoveAll (listed => listed == null || !listed.gameObject.activeInHierarchy);
+		while (enemies.Count < maxEnemies) {
+			GameObject obj = Pooling_CS.Instance.GetReusableObj (enemiesNames [Random.Range (0, enemiesNames.Length)]);
+			if (obj == null) {
+				break;
+			}
+			obj.transform.position = transform.position;
+			obj.transform.localRotation = Quaternion.identity;
+			Enemy_CS enemy = obj.GetComponent <Enemy_CS> ();
+			enemy.SetEnemiesController (this);
+			enemy.SetDifficult (difficult);
+			obj.SetActive (true);
+			enemies.Add (enemy);
+		}
 	}
 
 	public void RemoveEnemy (Enemy_CS enemyRec) {
+		enemies.Remove (enemyRec);
 	}
 
 	void OnDestroy () {

@@ -81,7 +81,7 @@ public class InGameUiContoller_CS : MonoBehaviour {
 			heads [3].gameObject.SetActive (false);
 			heads [4].gameObject.SetActive (false);
 			heads [5].gameObject.SetActive (false);
-			heads [5].gameObject.SetActive (false);
+			heads [6].gameObject.SetActive (false);
 			float xSpace = 45f;	
 			float yVal = 0f;
 			if (headsNum == 0) {

@@ -136,7 +136,7 @@ public class Missions_CS : MonoBehaviour {
 		int missionRec = 0;
 		bool checkFlag = true;
 		while (checkFlag) {
-			int randomVal = UnityEngine.Random.Range (0, 5);
+			int randomVal = UnityEngine.Random.Range (0, missionsTot);
 			if (randomVal == mission_1 || randomVal == mission_2) {
 				checkFlag = true;
 			} else {
@@ -159,7 +159,7 @@ public class Missions_CS : MonoBehaviour {
 		int missionRec = 0;
 		bool checkFlag = true;
 		while (checkFlag) {
-			int randomVal = UnityEngine.Random.Range (0, 5);
+			int randomVal = UnityEngine.Random.Range (0, missionsTot);
 			if (randomVal == mission_1 || randomVal == mission_2) {
 				checkFlag = true;
 			} else {

@@ -209,6 +209,7 @@ public class MyScrollManager_CS : MonoBehaviour {
             PlayOnCick();
         } else {
             selectedElementIndex = elementClicked;
+            selectedEmelement = myScrollElements[selectedElementIndex];
 			CenterToSelectedElement ();
 		}
 	}

@@ -47,7 +47,7 @@ public class ObjPlacer_CS : MonoBehaviour
 				objName = "Cars/TruckTnt";
 			else
 			{
-				int typeRNG = Random.Range(1,5);
+				int typeRNG = Random.Range(1,6);
 				switch (typeRNG)
 				{
 				case 1:
