@@ -13,7 +13,7 @@ public static class Program {
 		Host.Run (1f);
 		Debug.Log ("Menu: " + s.blocksController.blocksActive.Count + " home-view blocks around the player");
 
-		Debug.Log ("Click on the selected character: " + s.shop.characterNameText.text);
+		Debug.Log ("Click on the selected character, " + s.shop.GetStoreName (0));
 		s.shop.OnClick (0);
 		var run = new Vector3 (0f, 0f, 6f);
 		int broken = 0;

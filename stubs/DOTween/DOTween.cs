@@ -2,24 +2,20 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace DG.Tweening
-{
-	public static class DOTween
-	{
+namespace DG.Tweening {
+	public static class DOTween {
 		static DOTweenComponent driver;
 		static readonly List<Tweener> tweens = new List<Tweener> ();
 
 		// Kills, without completing them, the tweens made on that target.
-		public static void Kill (object target)
-		{
+		public static void Kill (object target) {
 			foreach (Tweener tween in tweens)
 				if (ReferenceEquals (tween.target, target))
 					tween.killed = true;
 			tweens.RemoveAll (tween => tween.killed);
 		}
 
-		internal static Tweener Add (Tweener tween)
-		{
+		internal static Tweener Add (Tweener tween) {
 			// A destroyed driver (the scene was cleared) compares == null: start again with a new one.
 			if (driver == null) {
 				tweens.Clear ();
@@ -29,8 +25,7 @@ namespace DG.Tweening
 			return tween;
 		}
 
-		internal static void Step (float deltaTime)
-		{
+		internal static void Step (float deltaTime) {
 			foreach (Tweener tween in tweens.ToArray ()) {
 				if (tween.killed)
 					continue;
@@ -48,10 +43,8 @@ namespace DG.Tweening
 	}
 
 	// Lives on the "[DOTween]" object and advances every tween once a frame.
-	public class DOTweenComponent : MonoBehaviour
-	{
-		void Update ()
-		{
+	public class DOTweenComponent : MonoBehaviour {
+		void Update () {
 			DOTween.Step (Time.deltaTime);
 		}
 	}

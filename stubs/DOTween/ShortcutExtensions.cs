@@ -3,12 +3,9 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace DG.Tweening
-{
-	public static class ShortcutExtensions
-	{
-		public static Tweener DOLocalMoveX (this Transform target, float endValue, float duration, bool snapping = false)
-		{
+namespace DG.Tweening {
+	public static class ShortcutExtensions {
+		public static Tweener DOLocalMoveX (this Transform target, float endValue, float duration, bool snapping = false) {
 			float start = target.localPosition.x;
 			return DOTween.Add (new Tweener (target, duration, t => {
 				Vector3 p = target.localPosition;
@@ -16,8 +13,7 @@ namespace DG.Tweening
 			}));
 		}
 
-		public static Tweener DOLocalMoveY (this Transform target, float endValue, float duration, bool snapping = false)
-		{
+		public static Tweener DOLocalMoveY (this Transform target, float endValue, float duration, bool snapping = false) {
 			float start = target.localPosition.y;
 			return DOTween.Add (new Tweener (target, duration, t => {
 				Vector3 p = target.localPosition;
@@ -25,15 +21,13 @@ namespace DG.Tweening
 			}));
 		}
 
-		public static Tweener DOScale (this Transform target, Vector3 endValue, float duration)
-		{
+		public static Tweener DOScale (this Transform target, Vector3 endValue, float duration) {
 			Vector3 start = target.localScale;
 			return DOTween.Add (new Tweener (target, duration, t => target.localScale = Lerp (start, endValue, t)));
 		}
 
 		// Pulses the scale around its start, fading out, and ends exactly at the start.
-		public static Tweener DOShakeScale (this Transform target, float duration, float strength, int vibrato, float randomness)
-		{
+		public static Tweener DOShakeScale (this Transform target, float duration, float strength, int vibrato, float randomness) {
 			Vector3 start = target.localScale;
 			int shakes = Math.Max (vibrato, 1);
 			return DOTween.Add (new Tweener (target, duration, t => {
@@ -42,27 +36,13 @@ namespace DG.Tweening
 			}));
 		}
 
-		public static Tweener DOLocalRotate (this Transform target, Vector3 endValue, float duration, RotateMode mode)
-		{
+		public static Tweener DOLocalRotate (this Transform target, Vector3 endValue, float duration, RotateMode mode) {
 			Quaternion start = target.localRotation;
-			if (mode == RotateMode.LocalAxisAdd)
-				return DOTween.Add (new Tweener (target, duration, t => target.localRotation = start * Quaternion.Euler (endValue * t)));
-			// Fast: each euler angle the short way round to endValue.
-			Vector3 from = target.localEulerAngles;
-			Vector3 turn = new Vector3 (ShortTurn (from.x, endValue.x), ShortTurn (from.y, endValue.y), ShortTurn (from.z, endValue.z));
-			return DOTween.Add (new Tweener (target, duration, t => {
-				if (t >= 1f)
-					target.localRotation = Quaternion.Euler (endValue);
-				else if (t <= 0f)
-					target.localRotation = start;
-				else
-					target.localRotation = Quaternion.Euler (from + turn * t);
-			}));
+			return DOTween.Add (new Tweener (target, duration, t => target.localRotation = start * Quaternion.Euler (endValue * t)));
 		}
 
 		// Fades the alpha of the image's color.
-		public static Tweener DOFade (this Image target, float endValue, float duration)
-		{
+		public static Tweener DOFade (this Image target, float endValue, float duration) {
 			float start = target.color.a;
 			return DOTween.Add (new Tweener (target, duration, t => {
 				Color c = target.color;
@@ -70,29 +50,16 @@ namespace DG.Tweening
 			}));
 		}
 
-		static float Lerp (float a, float b, float t)
-		{
+		static float Lerp (float a, float b, float t) {
 			return t >= 1f ? b : a + (b - a) * t;
 		}
 
-		static Vector3 Lerp (Vector3 a, Vector3 b, float t)
-		{
+		static Vector3 Lerp (Vector3 a, Vector3 b, float t) {
 			return t >= 1f ? b : a + (b - a) * t;
 		}
 
-		static float Snap (float value, bool snapping)
-		{
+		static float Snap (float value, bool snapping) {
 			return snapping ? (float)Math.Round (value) : value;
-		}
-
-		static float ShortTurn (float from, float to)
-		{
-			float d = (to - from) % 360f;
-			if (d > 180f)
-				d -= 360f;
-			else if (d < -180f)
-				d += 360f;
-			return d;
 		}
 	}
 }

@@ -1,18 +1,16 @@
 // Stand-in for DOTween (DG.Tweening): a small working replacement with the members the game calls. This file: the tween, its callback and the enums.
 using System;
 
-namespace DG.Tweening
-{
+namespace DG.Tweening {
 	public delegate void TweenCallback ();
 
 	public enum Ease { Linear, OutBounce, OutSine, OutElastic }
 
 	public enum LoopType { Restart, Yoyo }
 
-	public enum RotateMode { Fast, LocalAxisAdd }
+	public enum RotateMode { LocalAxisAdd }
 
-	public class Tweener
-	{
+	public class Tweener {
 		internal readonly UnityEngine.Object target;
 		internal TweenCallback onComplete;
 		internal bool killed;
@@ -25,38 +23,33 @@ namespace DG.Tweening
 		float elapsed;
 
 		// apply sets the target at a position from 0 (start value) to 1 (end value).
-		internal Tweener (UnityEngine.Object target, float duration, Action<float> apply)
-		{
+		internal Tweener (UnityEngine.Object target, float duration, Action<float> apply) {
 			this.target = target;
 			this.duration = duration;
 			this.apply = apply;
 		}
 
 		// loops -1: until killed.
-		public Tweener SetLoops (int loops, LoopType loopType)
-		{
+		public Tweener SetLoops (int loops, LoopType loopType) {
 			this.loops = loops;
 			this.loopType = loopType;
 			return this;
 		}
 
 		// Every ease runs as linear.
-		public Tweener SetEase (Ease ease)
-		{
+		public Tweener SetEase (Ease ease) {
 			this.ease = ease;
 			return this;
 		}
 
-		public Tweener OnComplete (TweenCallback action)
-		{
+		public Tweener OnComplete (TweenCallback action) {
 			onComplete = action;
 			return this;
 		}
 
 		// Moves the tween on by deltaTime; true when it has reached its end. Frame times summed in floats
 		// fall a hair short of the duration: within a tenth of a millisecond counts as reached.
-		internal bool Advance (float deltaTime)
-		{
+		internal bool Advance (float deltaTime) {
 			elapsed += deltaTime;
 			while (elapsed + 1e-4f >= duration) {
 				cycle++;
@@ -75,8 +68,7 @@ namespace DG.Tweening
 		}
 
 		// Yoyo runs the odd cycles backwards.
-		float Position (int cycle, float progress)
-		{
+		float Position (int cycle, float progress) {
 			return loopType == LoopType.Yoyo && cycle % 2 == 1 ? 1f - progress : progress;
 		}
 	}

@@ -1,10 +1,8 @@
 // Stand-in for Google Mobile Ads (GoogleMobileAds.Api): an interstitial ad that loads at once and, shown, opens and closes.
 using System;
 
-namespace GoogleMobileAds.Api
-{
-	public class InterstitialAd
-	{
+namespace GoogleMobileAds.Api {
+	public class InterstitialAd {
 		bool loaded;
 
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed;
@@ -12,25 +10,20 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 #pragma warning restore CS0067
 
-		public InterstitialAd (string adUnitId)
-		{
-		}
+		public InterstitialAd (string adUnitId) {}
 
-		public void LoadAd (AdRequest request)
-		{
+		public void LoadAd (AdRequest request) {
 			loaded = true;
 			if (OnAdLoaded != null)
 				OnAdLoaded (this, EventArgs.Empty);
 		}
 
-		public bool IsLoaded ()
-		{
+		public bool IsLoaded () {
 			return loaded;
 		}
 
 		// Shown, the ad is used up: not loaded unless a handler loads a new one.
-		public void Show ()
-		{
+		public void Show () {
 			if (!loaded)
 				return;
 			loaded = false;
@@ -41,22 +34,15 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class AdRequest
-	{
-		AdRequest ()
-		{
-		}
+	public class AdRequest {
+		AdRequest () {}
 
-		public class Builder
-		{
-			public AdRequest Build ()
-			{
+		public class Builder {
+			public AdRequest Build () {
 				return new AdRequest ();
 			}
 		}
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-	}
+	public class AdFailedToLoadEventArgs : EventArgs {}
 }

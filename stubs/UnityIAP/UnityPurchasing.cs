@@ -2,50 +2,36 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine.Purchasing
-{
-	public interface IPurchasingModule
-	{
-	}
+namespace UnityEngine.Purchasing {
+	public interface IPurchasingModule {}
 
-	public class StandardPurchasingModule : IPurchasingModule
-	{
-		StandardPurchasingModule ()
-		{
-		}
+	public class StandardPurchasingModule : IPurchasingModule {
+		StandardPurchasingModule () {}
 
-		public static StandardPurchasingModule Instance ()
-		{
+		public static StandardPurchasingModule Instance () {
 			return new StandardPurchasingModule ();
 		}
 	}
 
-	public class ConfigurationBuilder
-	{
+	public class ConfigurationBuilder {
 		internal readonly List<string> ids = new List<string> ();
 
-		ConfigurationBuilder ()
-		{
-		}
+		ConfigurationBuilder () {}
 
-		public static ConfigurationBuilder Instance (IPurchasingModule first, params IPurchasingModule[] rest)
-		{
+		public static ConfigurationBuilder Instance (IPurchasingModule first, params IPurchasingModule[] rest) {
 			return new ConfigurationBuilder ();
 		}
 
-		public ConfigurationBuilder AddProduct (string id, ProductType type)
-		{
+		public ConfigurationBuilder AddProduct (string id, ProductType type) {
 			if (!ids.Contains (id))
 				ids.Add (id);
 			return this;
 		}
 	}
 
-	public static class UnityPurchasing
-	{
+	public static class UnityPurchasing {
 		// Answers at once: the store is ready with one product per id added.
-		public static void Initialize (IStoreListener listener, ConfigurationBuilder builder)
-		{
+		public static void Initialize (IStoreListener listener, ConfigurationBuilder builder) {
 			List<Product> products = new List<Product> ();
 			foreach (string id in builder.ids)
 				products.Add (new Product (id));
@@ -53,31 +39,25 @@ namespace UnityEngine.Purchasing
 		}
 	}
 
-	public interface IStoreListener
-	{
+	public interface IStoreListener {
 		void OnInitialized (IStoreController controller, IExtensionProvider extensions);
 		void OnInitializeFailed (InitializationFailureReason error);
 		PurchaseProcessingResult ProcessPurchase (PurchaseEventArgs e);
 		void OnPurchaseFailed (Product i, PurchaseFailureReason p);
 	}
 
-	public interface IStoreController
-	{
+	public interface IStoreController {
 		ProductCollection products { get; }
 		void InitiatePurchase (Product product);
 	}
 
-	public interface IExtensionProvider
-	{
+	public interface IExtensionProvider {
 		T GetExtension<T> () where T : IStoreExtension;
 	}
 
-	public interface IStoreExtension
-	{
-	}
+	public interface IStoreExtension {}
 
-	public interface IAppleExtensions : IStoreExtension
-	{
+	public interface IAppleExtensions : IStoreExtension {
 		void RestoreTransactions (Action<bool> callback);
 	}
 
@@ -90,39 +70,32 @@ namespace UnityEngine.Purchasing
 	public enum ProductType { Consumable, NonConsumable, Subscription }
 
 	// The stand-in store: nobody pays, every purchase is declined.
-	class StandInStoreController : IStoreController
-	{
+	class StandInStoreController : IStoreController {
 		readonly IStoreListener listener;
 
-		public StandInStoreController (IStoreListener listener, ProductCollection products)
-		{
+		public StandInStoreController (IStoreListener listener, ProductCollection products) {
 			this.listener = listener;
 			this.products = products;
 		}
 
 		public ProductCollection products { get; }
 
-		public void InitiatePurchase (Product product)
-		{
+		public void InitiatePurchase (Product product) {
 			listener.OnPurchaseFailed (product, PurchaseFailureReason.PaymentDeclined);
 		}
 	}
 
-	class StandInExtensionProvider : IExtensionProvider
-	{
+	class StandInExtensionProvider : IExtensionProvider {
 		readonly IStoreExtension apple = new StandInAppleExtensions ();
 
-		public T GetExtension<T> () where T : IStoreExtension
-		{
+		public T GetExtension<T> () where T : IStoreExtension {
 			return apple is T extension ? extension : default (T);
 		}
 	}
 
 	// Nothing was ever bought, so a restore succeeds and restores nothing.
-	class StandInAppleExtensions : IAppleExtensions
-	{
-		public void RestoreTransactions (Action<bool> callback)
-		{
+	class StandInAppleExtensions : IAppleExtensions {
+		public void RestoreTransactions (Action<bool> callback) {
 			if (callback != null)
 				callback (true);
 		}
