@@ -169,6 +169,7 @@ public class GameScene {
 		GameObject camera = Make ("Main Camera", root, new Vector3 (0f, 10f, -10f), typeof (Camera), typeof (MotionBlur), typeof (CameraManager_CS));
 		s.cameraManager = camera.GetComponent<CameraManager_CS> ();
 		s.cameraManager.gameCamera = camera.GetComponent<Camera> ();
+		s.cameraManager.gameCamera.orthographicSize = 1.5f;
 		s.cameraManager.player = s.player.transform;
 		s.cameraManager.playerController = s.playerController;
 		s.cameraManager.effectMotionBlur = camera.GetComponent<MotionBlur> ();
