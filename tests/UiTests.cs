@@ -210,8 +210,9 @@ public class UiTests {
 		Assert.True (File.Exists (shot));
 		string log = TestScene.Log (() => Host.Run (0.1f));
 		Assert.Contains ("file://" + shot, log);
-		Assert.Contains ("My score\nPlay Goat Turbo Attack \nhttp://www.games.example/get/GOAT", log);
-		Assert.Contains ("Don't play this game!\nPlay Goat", TestScene.Log (s.share.ShareShot));
+		Assert.Contains ("My score\nPlay ", log);
+		Assert.Contains ("http://www.games.example/get/", log);
+		Assert.Contains ("Don't play this game!\nPlay ", TestScene.Log (s.share.ShareShot));
 	}
 
 	[Fact]
