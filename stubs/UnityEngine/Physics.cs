@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine's physics, plain: bodies move by their velocity each physics step (Host); contacts are
 // the host's to give; Raycast finds nothing, as no shapes are simulated.
 namespace UnityEngine {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { VelocityChange }
 
-	public enum RigidbodyConstraints { None = 0, FreezeRotation = 112 }
+	public enum RigidbodyConstraints { None }
 
 	public class Rigidbody : Component {
 		public Vector3 velocity, angularVelocity;
