@@ -134,6 +134,7 @@ public class GameScene {
 			Host.Prefab (path, Root (path, "Powerup", typeof (BoxCollider), typeof (PowerupManager_CS)));
 		GameObject box = Root ("TntBox", "Powerup", typeof (BoxCollider), typeof (TntManager_CS));
 		Tnt (box.GetComponent<TntManager_CS> ());
+		Child<ChildCollider_CS> ("Trigger", box.transform);
 		Host.Prefab ("Powerups/TntBox_1", box);
 		foreach (string path in new [] { "Enemies/Enemies_1/EnemyCar_1", "Enemies/Enemies_1/EnemyDalek", "Enemies/Enemies_2/EnemyGinger_1", "Enemies/Enemies_2/EnemySnowman_1", "Enemies/Enemies_2/EnemyZombie_1" })
 			Host.Prefab (path, Enemy (path));

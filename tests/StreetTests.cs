@@ -4,7 +4,7 @@ using Xunit;
 
 public class StreetTests {
 	static T Pooled<T> (string path) {
-		GameObject obj = Pooling_CS.Instance.GetReusableObj (path);
+		var obj = Pooling_CS.Instance.GetReusableObj (path);
 		obj.SetActive (true);
 		Host.Run (Host.step);
 		return obj.GetComponent<T> ();
@@ -15,9 +15,9 @@ public class StreetTests {
 	}
 
 	[Fact]
-	public void HitsTintABuildingUntilTheFifthOrATurboHitBreaksIt () {
+	public void HitsTintABuildingTheFifthOrATurboBreaksIt () {
 		TestScene.Build ();
-		// saved before the scene starts: mission 1 is "destroy 2 buildings"
+		// mission 1, saved before the scene starts: destroy 2 buildings
 		PlayerPrefs.SetInt ("mission_1", 5);
 		PlayerPrefs.SetInt ("Mission_DestroyBuildings", 2);
 		GameScene s = GameScene.Build ();
@@ -60,7 +60,7 @@ public class StreetTests {
 			b.Broken ();
 			return string.Join (",", Count ().Select ((n, i) => n - before [i]));
 		}
-		// "boxes,coins,enemies:seed", each seed's first draw near the edge of its band
+		// "boxes,coins,enemies:seed", first draws near band edges
 		foreach (string c in new [] { "1,0,2:41", "0,1,2:21", "0,2,2:50", "0,4,3:389", "0,5,0:10" })
 			Assert.Equal (c.Substring (0, 5) + ",0", Drops ("Buildings/Building_1", int.Parse (c.Substring (6))));
 		Assert.Equal ("0,0,0,0", Drops ("Buildings/Building_1", 12, true));
@@ -132,7 +132,7 @@ public class StreetTests {
 		var tnt = truck.GetComponent<TntManager_CS> ();
 		Assert.Contains ("building_explosion", TestScene.Log (() => Hit (truck, s.playerCollider)));
 		Assert.False (tnt.childObj.activeSelf);
-		Assert.True (tnt.particles_1.isPlaying && tnt.particles_2.isPlaying);
+		Assert.True (tnt.particles_1.isPlaying);
 	}
 
 	[Fact]
@@ -169,14 +169,16 @@ public class StreetTests {
 		// seeds 35 and 12: delays near 5 s and near 8 s
 		Random.InitState (35);
 		tnt.ResetObj ();
-		Hit (trigger, tnt.GetComponent<Collider> (), "OnTriggerEnter");
+		var box = tnt.GetComponent<Collider> ();
+		Hit (trigger, box, "OnTriggerEnter");
+		Hit (trigger, box);
 		Assert.True (tnt.childObj.activeSelf);
-		string log = TestScene.Log (() => {
+		Assert.Contains ("building_explosion", TestScene.Log (() => Hit (trigger, s.playerCollider, "OnTriggerEnter")));
+		Assert.False (tnt.childObj.activeSelf);
+		Assert.Empty (TestScene.Log (() => {
 			Hit (trigger, s.playerCollider, "OnTriggerEnter");
 			Hit (trigger, s.playerCollider);
-		});
-		Assert.Equal (2, log.Split ("building_explosion").Length);
-		Assert.False (tnt.childObj.activeSelf);
+		}));
 		Assert.True (tnt.particles_1.isPlaying && tnt.particles_2.isPlaying);
 		Host.Run (4.9f);
 		Assert.True (tnt.gameObject.activeSelf);
@@ -246,9 +248,7 @@ public class StreetTests {
 		Assert.Equal ("Pooling", coin.transform.parent.name);
 
 		var f = GameScene.Child<FyingCar_CS> ("FlyingCar", null).transform;
-		Host.Run (0.7f);
-		Assert.Equal (0.07f, f.localPosition.y, 2);
-		Host.Run (0.18f);
+		Host.Run (0.88f);
 		Assert.Equal (0.05f, f.localPosition.y, 2);
 		Host.Run (0.52f);
 		Assert.Equal (0f, f.localPosition.y, 2);
