@@ -96,8 +96,6 @@ namespace UnityEngine {
 		public static Object Load (string path) {
 			return Host.prefabs.TryGetValue (path, out GameObject prefab) ? prefab : null;
 		}
-
-		public static T Load<T> (string path) where T : Object { return Load (path) as T; }
 	}
 
 	public class WWW {
