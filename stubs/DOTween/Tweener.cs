@@ -14,7 +14,6 @@ namespace DG.Tweening {
 		internal readonly UnityEngine.Object target;
 		internal TweenCallback onComplete;
 		internal bool killed;
-		internal Ease ease = Ease.Linear;
 		readonly float duration;
 		readonly Action<float> apply;
 		int loops = 1;
@@ -38,7 +37,6 @@ namespace DG.Tweening {
 
 		// Every ease runs as linear.
 		public Tweener SetEase (Ease ease) {
-			this.ease = ease;
 			return this;
 		}
 
