@@ -25,13 +25,6 @@ namespace UnityEngine {
 			return default (T);
 		}
 
-		public void SendMessage (string methodName, SendMessageOptions options) {
-			gameObject.SendMessage (methodName, options);
-		}
-
-		public void SendMessage (string methodName, object value, SendMessageOptions options) {
-			gameObject.SendMessage (methodName, value, options);
-		}
 	}
 
 	public class Behaviour : Component {
