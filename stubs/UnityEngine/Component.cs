@@ -24,7 +24,6 @@ namespace UnityEngine {
 			}
 			return default (T);
 		}
-
 	}
 
 	public class Behaviour : Component {
