@@ -46,6 +46,7 @@ public class EnemiesController_CS : MonoBehaviour {
 			enemy.SetEnemiesController (this);
 			enemy.SetDifficult (difficult);
 			obj.SetActive (true);
+			enemy.ResetObj ();
 			enemies.Add (enemy);
 		}
 	}

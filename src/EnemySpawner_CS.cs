@@ -63,6 +63,7 @@ public class EnemySpawner_CS : MonoBehaviour {
         obj.SetActive(true);
 
         obj.SendMessage("SetDifficult", difficult, SendMessageOptions.DontRequireReceiver);
+        obj.SendMessage("ResetObj", SendMessageOptions.DontRequireReceiver);
     }
 
     public void SetDifficult(float difficultRec)

@@ -113,7 +113,7 @@ public class WorldTests {
 
 	[Fact]
 	public void EnemiesTurnTowardThePlayerAndGoBackToThePoolWhenFarOrFallen () {
-		TestScene.Build ();
+		GameScene s = TestScene.Build ();
 		GameObject obj = Pooling_CS.Instance.GetReusableObj ("Enemies/Enemies_1/EnemyDalek");
 		obj.transform.position = new Vector3 (-10f, 0f, 0f);
 		obj.GetComponent<Enemy_CS> ().SetDifficult (2f);
@@ -127,6 +127,23 @@ public class WorldTests {
 		Host.Run (0.2f);
 		Assert.Equal ("Pooling", obj.transform.parent.name);
 		Assert.False (obj.activeSelf);
+		// taken again from the pool by the enemies controller, then by a spawner: it chases and leaves again
+		var spawner = GameScene.Make ("EnemySpawner", null, new Vector3 (5f, 0f, 5f), typeof (EnemySpawner_CS)).GetComponent<EnemySpawner_CS> ();
+		Host.Run (Host.step);
+		s.enemiesController.enemiesNames = spawner.enemiesNames = new [] { obj.name };
+		foreach (System.Action take in new System.Action [] { s.enemiesController.StartSpawning, spawner.SpawnEnemy }) {
+			take ();
+			Host.Run (1.1f);
+			s.enemiesController.StopSpawning ();
+			Assert.True (obj.activeSelf);
+			obj.transform.position = new Vector3 (-10f, 0f, 0f);
+			body.angularVelocity = Vector3.zero;
+			Host.Run (0.5f);
+			Assert.True (body.angularVelocity.y > 0f);
+			obj.transform.position = new Vector3 (0f, 0f, 60f);
+			Host.Run (0.2f);
+			Assert.False (obj.activeSelf);
+		}
 		Assert.Same (obj, Pooling_CS.Instance.GetReusableObj (obj.name));
 		obj.transform.position = new Vector3 (0f, -2f, 0f);
 		obj.SetActive (true);
