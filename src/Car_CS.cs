@@ -184,6 +184,11 @@ public class Car_CS : MonoBehaviour {
 		startAngle = myTransform.eulerAngles;
 		
 		speed = Random.Range(1f, 2f);
+		
+		crossFlag = false;
+		brokenFlag = false;
+		bodyRenderer.material.color = Color.white;
+		smokeParticle.Stop();
 	}
 	
 	public float GetSpeed()

@@ -17,6 +17,7 @@ public class FrerrisWheel_CS : MonoBehaviour {
 
 	public void ResetObj () {
 		broken = false;
+		ferrisWheelBody.isKinematic = true;
 		ferrisBase.gameObject.SetActive (true);
 		ferrisWheel.localPosition = Vector3.zero;
 		ferrisWheel.localRotation = Quaternion.identity;

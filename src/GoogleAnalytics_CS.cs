@@ -56,8 +56,6 @@ public class GoogleAnalytics_CS : MonoBehaviour {
 
     public void LogScreen(string title)
     {
-        title = WWW.EscapeURL(title);
-
         string url = string.Empty;
 
         if (propertyIdSymefenAndroid != string.Empty)

@@ -82,6 +82,7 @@ public class InGameUiContoller_CS : MonoBehaviour {
 			heads [4].gameObject.SetActive (false);
 			heads [5].gameObject.SetActive (false);
 			heads [6].gameObject.SetActive (false);
+			DOTween.Kill (heads [6].rectTransform);
 			float xSpace = 45f;	
 			float yVal = 0f;
 			if (headsNum == 0) {
@@ -222,6 +223,7 @@ public class InGameUiContoller_CS : MonoBehaviour {
 	{
 		metersInGameText.gameObject.SetActive (false);
 		death = true;
+		bloodImg.gameObject.SetActive (true);
 		gameLight.color = new Color (1f, 0.6f, 0.6f, 1f);
 	}
 

@@ -175,6 +175,7 @@ public class Missions_CS : MonoBehaviour {
 
 			mission_1 = missionRec;
 			mission_1_passed = false;
+			mission_1_saved = false;
 			PlayerPrefs.SetInt ("mission_1", mission_1);
 			PlayerPrefs.SetInt ("mission_1_passed", 0);
 		} else {
@@ -184,6 +185,7 @@ public class Missions_CS : MonoBehaviour {
 
 			mission_2 = missionRec;
 			mission_2_passed = false;
+			mission_2_saved = false;
 			PlayerPrefs.SetInt ("mission_2", mission_2);
 			PlayerPrefs.SetInt ("mission_2_passed", 0);
 		}

@@ -99,7 +99,7 @@ public class ObjPlacer_CS : MonoBehaviour
 		if(objReal == null)
 			Replace();
 
-		if(playerTransform != null)
+		if(playerTransform != null && objReal != null)
 		{
 			playerPos = new Vector2(playerTransform.position.x,playerTransform.position.z);
 			Vector2 pos = new Vector2(objReal.transform.position.x,objReal.transform.position.z);
@@ -137,8 +137,8 @@ public class ObjPlacer_CS : MonoBehaviour
 		{
 			objReal = Pooling_CS.Instance.GetReusableObj(objName);
 
-			// Only the first component found in this chain is reset; Car_CS and Enemy_CS objects
-			// are reused without a reset.
+			// Only the first component found in this chain is reset; Enemy_CS objects are reused
+			// without a reset, and a Car_CS is reset below, once placed, so it takes this heading.
 			BuildingManager_CS bmc = objReal.GetComponent<BuildingManager_CS>();
 			if(bmc != null)
 				bmc.ResetObj();
@@ -188,6 +188,8 @@ public class ObjPlacer_CS : MonoBehaviour
 			objReal.transform.parent = transform;
 			objReal.transform.localPosition = Vector3.zero;
 			objReal.transform.localRotation = Quaternion.identity;
+			if(reusable && objReal.GetComponent<Car_CS>() != null)
+				objReal.GetComponent<Car_CS>().ResetObj();
 				objReal.SendMessage("SetPlayer",playerTransform,SendMessageOptions.DontRequireReceiver);
 		}
 		else

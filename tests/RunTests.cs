@@ -12,7 +12,7 @@ public class RunTests {
 		Assert.False (s.gameController.characters [1].activeSelf);
 		Assert.False (s.blocksController.homeViewFlag);
 		Assert.True (s.enemiesController.IsInvoking ("Spawning"));
-		Assert.Contains ("cd=Selected%2BCharacter%2BHERO", log);
+		Assert.Contains ("cd=Selected+Character+HERO", log);
 	}
 
 	[Fact]

@@ -117,6 +117,16 @@ public class StreetTests {
 		Hit (car, back, "OnTriggerStay");
 		Host.Run (Host.step);
 		Assert.Equal (Vector3.zero, body.velocity);
+		// wrecked, given back by its marker and taken again: it drives and breaks anew
+		Hit (car, s.playerCollider);
+		ObjPlacer_CS marker = car.GetComponentInParent<ObjPlacer_CS> ();
+		marker.Reset ();
+		Host.Run (0.6f);
+		Assert.Same (car.gameObject, marker.objReal);
+		Assert.Equal (Color.white, car.bodyRenderer.material.color);
+		Assert.False (car.smokeParticle.isPlaying);
+		Assert.Equal (Vector3.forward * car.GetSpeed (), body.velocity);
+		Assert.Contains ("car_impact", TestScene.Log (() => Hit (car, s.playerCollider)));
 	}
 
 	[Fact]
@@ -214,6 +224,7 @@ public class StreetTests {
 		w.ResetObj ();
 		Assert.True (w.ferrisBase.gameObject.activeSelf);
 		Assert.Equal (Vector3.zero, w.ferrisWheel.localPosition);
+		Assert.True (w.ferrisWheelBody.isKinematic);
 		Hit (hit, s.playerCollider);
 		Assert.False (w.ferrisBase.gameObject.activeSelf);
 

@@ -44,6 +44,9 @@ public class UiTests {
 		hud.SetHeads (1);
 		Assert.Equal (2, hud.heads.Count (h => h.gameObject.activeSelf));
 		Assert.Equal (22.5f, hud.heads [1].transform.localPosition.x, 3);
+		Vector3 scale = hud.heads [6].transform.localScale;
+		Host.Run (0.1f);
+		Assert.Equal (scale, hud.heads [6].transform.localScale);
 	}
 
 	[Fact]
@@ -90,9 +93,14 @@ public class UiTests {
 		Assert.True (m.SetMission_1_GetCoins ());
 		Assert.False (m.SetMission_1_GetCoins ());
 		Assert.False (m.SetMission_2_GetCoins ());
+		// seed 1: the next mission 1 is 100 metres with no kill, passed at once
+		Random.InitState (1);
+		m.ChooseNewMission (1);
 		s.playerBody.velocity = Vector3.zero;
 		Host.Run (20f);
 		Assert.True (m.IsMission_2_Passed ());
+		Assert.Equal ("100 METERS\nWITH NO KILL", m.GetMission_1_Name ());
+		Assert.True (m.SetMission_1_GetCoins ());
 	}
 
 	[Fact]
@@ -162,7 +170,7 @@ public class UiTests {
 		Assert.True (robot.IsUnlocked ());
 		Assert.Equal (1, PlayerPrefs.GetInt ("character_1"));
 		Assert.True (s.shop.playArrowImage.activeSelf);
-		Assert.Contains ("cd=Selected%2BCharacter%2BROBOT", TestScene.Log (() => robot.OnClick ()));
+		Assert.Contains ("cd=Selected+Character+ROBOT", TestScene.Log (() => robot.OnClick ()));
 		Assert.True (s.gameController.characters [1].activeSelf);
 		Assert.Contains ("RestorePurchases: True", TestScene.Log (s.shop.RestorePurchase));
 		Assert.Equal ("", TestScene.Log (s.shop.RestorePurchase));
@@ -196,7 +204,7 @@ public class UiTests {
 		string[] lines = TestScene.Log (() => s.analytics.LogScreen ("Game Over")).Split ('\n', System.StringSplitOptions.RemoveEmptyEntries);
 		Assert.Equal (2, lines.Length);
 		Assert.All (lines, l => Assert.StartsWith ("WWW http://www.google-analytics.com/collect?v=1&ul=en-us&t=appview&sr=1080x1920&an=Example&a=448166238&tid=UA-XXXXXXXX-11&aid=com.example.game&cid=", l));
-		Assert.All (lines, l => Assert.EndsWith ("&av=1.0&_v=ma1b3&cd=Game%2BOver&qt=2500&z=185", l));
+		Assert.All (lines, l => Assert.EndsWith ("&av=1.0&_v=ma1b3&cd=Game+Over&qt=2500&z=185", l));
 		s.analytics.propertyIdWellalinAndroid = "";
 		Assert.Single (TestScene.Log (() => s.analytics.LogScreen ("Menu")).Split ('\n', System.StringSplitOptions.RemoveEmptyEntries));
 	}
