@@ -78,7 +78,7 @@ public class WwiseController_CS : MonoBehaviour {
 		Collider objCollide=anObj.GetComponent<Collider>();					
 		if( (objCollide==null))
 		{
-			BoxCollider bc = (BoxCollider)anObj.AddComponent<BoxCollider>();
+			BoxCollider bc = anObj.AddComponent<BoxCollider>();
 		    bc.enabled = false;
 		}
 		AkSoundEngine.PostEvent(eventName,anObj);
@@ -90,7 +90,7 @@ public class WwiseController_CS : MonoBehaviour {
 		Collider objCollide=anObj.GetComponent<Collider>();					
 		if( (objCollide==null))
 		{
-			BoxCollider bc = (BoxCollider)anObj.AddComponent<BoxCollider>();
+			BoxCollider bc = anObj.AddComponent<BoxCollider>();
 		    bc.enabled = false;
 		}
 		AkSoundEngine.SetRTPCValue(eventName,value,anObj);
